@@ -1,8 +1,9 @@
 using System.Linq;
-using SimpleCMS.Models.physical;
+using ElvoDor.Models.physical;
 using System.Web.Mvc;
 using BulletOnRails4NET.Controllers;
 using SimpleCMS.Models.logical;
+using ElvoDor.Models.logical;
 
 namespace SimpleCMS.Controllers
 {

@@ -1,4 +1,4 @@
-using SimpleCMS.Models.physical;
+using ElvoDor.Models.physical;
 using System.Web.Mvc;
 using BulletOnRails4NET.Controllers;
 

@@ -1,5 +1,5 @@
 using System.Web;
-using SimpleCMS.Models.physical;
+using ElvoDor.Models.physical;
 
 namespace SimpleCMS.Controllers
 {

@@ -1,8 +1,9 @@
 using System.Linq;
-using SimpleCMS.Models.physical;
+using ElvoDor.Models.physical;
 using System.Web.Mvc;
 using BulletOnRails4NET.Controllers;
 using SimpleCMS.Models.logical;
+using ElvoDor.Models.logical;
 
 namespace SimpleCMS.Controllers
 {
@@ -10,7 +11,7 @@ namespace SimpleCMS.Controllers
     /// This class controls all function relating to editing the Website table in the database.
     /// </summary>
     [Authorize]
-	public class WebsiteController : ScaffoldController<SimpleCMS.Models.physical.Website>
+	public class WebsiteController : ScaffoldController<ElvoDor.Models.physical.Website>
 	{
         public ActionResult Board()
         {
@@ -25,7 +26,7 @@ namespace SimpleCMS.Controllers
 
         private SimpleCMS.Models.logical.Website GetWebsite(int website_id)
         {
-            var rep = new Suteki.Common.Repositories.Repository<SimpleCMS.Models.physical.Website>();
+            var rep = new Suteki.Common.Repositories.Repository<ElvoDor.Models.physical.Website>();
             var website_db_row = rep.GetById(website_id);
             SimpleCMS.Models.logical.Website website = new SimpleCMS.Models.logical.Website
                     {

@@ -2,7 +2,7 @@ namespace SimpleCMS.Controllers
 {
     using System.Collections.Generic;
     using System.Linq;
-    using SimpleCMS.Models.physical;
+    using ElvoDor.Models.physical;
 
     public class WebsiteListViewModel
     {

@@ -5,11 +5,9 @@ using HtmlAgilityPack;
 using ElvoDor.Models.physical;
 using ElvoDor.Models.logical;
 using System.Security.Principal;
-using Suteki.Common.Extensions;
 using Suteki.Common.Repositories;
 using BulletOnRails4NET.Controllers;
 using System.Linq;
-using Suteki.Common.Models;
 
 namespace ElvoDor.Controllers
 {
@@ -28,7 +26,7 @@ namespace ElvoDor.Controllers
 		
 		
 
-        public ElvoDor.Models.logical.Website GetUserWebsite() {
+        public SimpleCMS.Models.logical.Website GetUserWebsite() {
             return GetWebsite(GetUserWebsiteID(User));
         }
         /// <summary>
@@ -47,11 +45,11 @@ namespace ElvoDor.Controllers
         /// for example ID 7 gives preview/7/ and editing/7/. The production path is copied as
         /// stored, without mapping.
         /// </summary>
-        public ElvoDor.Models.logical.Website GetWebsite(int website_id)
+        public SimpleCMS.Models.logical.Website GetWebsite(int website_id)
         {
             var websiteRepo = new Repository<ElvoDor.Models.physical.Website>();
             ElvoDor.Models.physical.Website w = websiteRepo.GetById(website_id);
-            ElvoDor.Models.logical.Website webs = new ElvoDor.Models.logical.Website();
+            SimpleCMS.Models.logical.Website webs = new SimpleCMS.Models.logical.Website();
             webs.PreviewBasePath = HttpContext.Server.MapPath(PathResolver.GetSiteRoot() + "preview/" + w.ID + "/");
             webs.EditingBasePath = HttpContext.Server.MapPath(PathResolver.GetSiteRoot() + "editing/" + w.ID + "/");
             webs.InjectCodeFilePath = HttpContext.Server.MapPath(PathResolver.GetSiteRoot() + "templates/EditCodeToInject.htm");

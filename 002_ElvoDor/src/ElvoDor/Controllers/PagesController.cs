@@ -15,8 +15,6 @@ using ElvoDor.Models.View;
 
 
 using System.Web.UI.WebControls;
-using Suteki.Common.Extensions;
-using Suteki.Common.Services;
 
 
 using System.ComponentModel.DataAnnotations;

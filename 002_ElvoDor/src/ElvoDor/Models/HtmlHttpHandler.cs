@@ -4,8 +4,6 @@ using HtmlAgilityPack;
 using System.Text.RegularExpressions;
 using ElvoDor.Models.physical;
 using ElvoDor.Models.logical.configuration;
-using ElvoDor.Models.logical.DBHandle;
-using BulletOnRails4NET.ExtraComponents;
 
 namespace ElvoDor.Models
 {

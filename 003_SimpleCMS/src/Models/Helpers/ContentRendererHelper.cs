@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
-using SimpleCMS.Models.physical;
+using ElvoDor.Models.physical;
 
 namespace SimpleCMS.Models.Helpers {
     public static class ContentRendererHelper {

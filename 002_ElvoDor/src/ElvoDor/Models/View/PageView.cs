@@ -3,8 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using Suteki.Common.Repositories;
 using System.Web.Mvc;
 using System.ComponentModel;
-using Suteki.Common.Extensions;
-using Suteki.Common.Services;
 using ElvoDor.Models.physical;
 
 namespace ElvoDor.Models.View

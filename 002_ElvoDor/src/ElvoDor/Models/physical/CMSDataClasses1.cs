@@ -646,4 +646,659 @@ namespace ElvoDor.Models.physical
             return this.AttributeToMatch;
         }
 	}
+	
+	/// <summary>
+	/// A page of a website; pages nest through ParentPageID (Pages are the children, Page1 the parent).
+	/// </summary>
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Pages")]
+    [BindAttribute(Exclude = "id")]
+	public class Page : CrudModel, INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _ID;
+		
+		private string _Title;
+		
+		private int _Position;
+		
+		private System.Nullable<int> _ParentPageID;
+		
+		private string _Url;
+		
+		private string _Folder;
+		
+		private System.Nullable<int> _WebsiteID;
+		
+		private bool _InMenu;
+		
+		private string _Description;
+		
+		private string _Keywords;
+		
+		private string _CustomHeadContent;
+		
+		private string _FullUrl;
+		
+		private EntitySet<Content> _Contents;
+		
+		private EntitySet<Page> _Pages;
+		
+		private EntityRef<Page> _Page1;
+		
+		public Page()
+		{
+			this._Contents = new EntitySet<Content>(new Action<Content>(this.attach_Contents), new Action<Content>(this.detach_Contents));
+			this._Pages = new EntitySet<Page>(new Action<Page>(this.attach_Pages), new Action<Page>(this.detach_Pages));
+			this._Page1 = default(EntityRef<Page>);
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ID", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+		public int ID
+		{
+			get
+			{
+				return this._ID;
+			}
+			set
+			{
+				if ((this._ID != value))
+				{
+					this.SendPropertyChanging();
+					this._ID = value;
+					this.SendPropertyChanged("ID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Title", DbType="NVarChar(150) NOT NULL", CanBeNull=false)]
+		public string Title
+		{
+			get
+			{
+				return this._Title;
+			}
+			set
+			{
+				if ((this._Title != value))
+				{
+					this.SendPropertyChanging();
+					this._Title = value;
+					this.SendPropertyChanged("Title");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Position", DbType="Int NOT NULL")]
+		public int Position
+		{
+			get
+			{
+				return this._Position;
+			}
+			set
+			{
+				if ((this._Position != value))
+				{
+					this.SendPropertyChanging();
+					this._Position = value;
+					this.SendPropertyChanged("Position");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ParentPageID", DbType="Int")]
+		public System.Nullable<int> ParentPageID
+		{
+			get
+			{
+				return this._ParentPageID;
+			}
+			set
+			{
+				if ((this._ParentPageID != value))
+				{
+					if (this._Page1.HasLoadedOrAssignedValue)
+					{
+						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
+					}
+					this.SendPropertyChanging();
+					this._ParentPageID = value;
+					this.SendPropertyChanged("ParentPageID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Url", DbType="NVarChar(150)")]
+		public string Url
+		{
+			get
+			{
+				return this._Url;
+			}
+			set
+			{
+				if ((this._Url != value))
+				{
+					this.SendPropertyChanging();
+					this._Url = value;
+					this.SendPropertyChanged("Url");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Folder", DbType="NVarChar(150)")]
+		public string Folder
+		{
+			get
+			{
+				return this._Folder;
+			}
+			set
+			{
+				if ((this._Folder != value))
+				{
+					this.SendPropertyChanging();
+					this._Folder = value;
+					this.SendPropertyChanged("Folder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WebsiteID", DbType="Int")]
+		public System.Nullable<int> WebsiteID
+		{
+			get
+			{
+				return this._WebsiteID;
+			}
+			set
+			{
+				if ((this._WebsiteID != value))
+				{
+					this.SendPropertyChanging();
+					this._WebsiteID = value;
+					this.SendPropertyChanged("WebsiteID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_InMenu", DbType="Bit NOT NULL")]
+		public bool InMenu
+		{
+			get
+			{
+				return this._InMenu;
+			}
+			set
+			{
+				if ((this._InMenu != value))
+				{
+					this.SendPropertyChanging();
+					this._InMenu = value;
+					this.SendPropertyChanged("InMenu");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Description", DbType="NVarChar(255)")]
+		public string Description
+		{
+			get
+			{
+				return this._Description;
+			}
+			set
+			{
+				if ((this._Description != value))
+				{
+					this.SendPropertyChanging();
+					this._Description = value;
+					this.SendPropertyChanged("Description");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Keywords", DbType="NVarChar(255)")]
+		public string Keywords
+		{
+			get
+			{
+				return this._Keywords;
+			}
+			set
+			{
+				if ((this._Keywords != value))
+				{
+					this.SendPropertyChanging();
+					this._Keywords = value;
+					this.SendPropertyChanged("Keywords");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_CustomHeadContent", DbType="NVarChar(MAX)")]
+		public string CustomHeadContent
+		{
+			get
+			{
+				return this._CustomHeadContent;
+			}
+			set
+			{
+				if ((this._CustomHeadContent != value))
+				{
+					this.SendPropertyChanging();
+					this._CustomHeadContent = value;
+					this.SendPropertyChanged("CustomHeadContent");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_FullUrl", DbType="NVarChar(255)")]
+		public string FullUrl
+		{
+			get
+			{
+				return this._FullUrl;
+			}
+			set
+			{
+				if ((this._FullUrl != value))
+				{
+					this.SendPropertyChanging();
+					this._FullUrl = value;
+					this.SendPropertyChanged("FullUrl");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Page_Content", Storage="_Contents", ThisKey="ID", OtherKey="PageID")]
+		public EntitySet<Content> Contents
+		{
+			get
+			{
+				return this._Contents;
+			}
+			set
+			{
+				this._Contents.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Page_Page", Storage="_Pages", ThisKey="ID", OtherKey="ParentPageID")]
+		public EntitySet<Page> Pages
+		{
+			get
+			{
+				return this._Pages;
+			}
+			set
+			{
+				this._Pages.Assign(value);
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Page_Page", Storage="_Page1", ThisKey="ParentPageID", OtherKey="ID", IsForeignKey=true)]
+		public Page Page1
+		{
+			get
+			{
+				return this._Page1.Entity;
+			}
+			set
+			{
+				Page previousValue = this._Page1.Entity;
+				if (((previousValue != value) 
+							|| (this._Page1.HasLoadedOrAssignedValue == false)))
+				{
+					this.SendPropertyChanging();
+					if ((previousValue != null))
+					{
+						this._Page1.Entity = null;
+						previousValue.Pages.Remove(this);
+					}
+					this._Page1.Entity = value;
+					if ((value != null))
+					{
+						value.Pages.Add(this);
+						this._ParentPageID = value.ID;
+					}
+					else
+					{
+						this._ParentPageID = default(Nullable<int>);
+					}
+					this.SendPropertyChanged("Page1");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void OnValidate(ChangeAction action)
+		{
+			this.ValidateBeforeSave();
+		}
+
+        public override int GetId()
+        {
+            return this.ID;
+        }
+
+        public override string GetAsLabel()
+        {
+            return this.Title;
+        }
+		
+		private void attach_Contents(Content entity)
+		{
+			this.SendPropertyChanging();
+			entity.Page = this;
+		}
+		
+		private void detach_Contents(Content entity)
+		{
+			this.SendPropertyChanging();
+			entity.Page = null;
+		}
+		
+		private void attach_Pages(Page entity)
+		{
+			this.SendPropertyChanging();
+			entity.Page1 = this;
+		}
+		
+		private void detach_Pages(Page entity)
+		{
+			this.SendPropertyChanging();
+			entity.Page1 = null;
+		}
+	}
+	
+	/// <summary>
+	/// A website: its template (folder and main file) and the folder it is published to.
+	/// </summary>
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Websites")]
+    [BindAttribute(Exclude = "id")]
+	public class Website : CrudModel, INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _ID;
+		
+		private string _TemplateFolder;
+		
+		private string _TemplateMainFile;
+		
+		private string _ProductionFilePath;
+		
+		private EntitySet<Menu> _Menus;
+		
+		public Website()
+		{
+			this._Menus = new EntitySet<Menu>(new Action<Menu>(this.attach_Menus), new Action<Menu>(this.detach_Menus));
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ID", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+		public int ID
+		{
+			get
+			{
+				return this._ID;
+			}
+			set
+			{
+				if ((this._ID != value))
+				{
+					this.SendPropertyChanging();
+					this._ID = value;
+					this.SendPropertyChanged("ID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TemplateFolder", DbType="NVarChar(150)")]
+		public string TemplateFolder
+		{
+			get
+			{
+				return this._TemplateFolder;
+			}
+			set
+			{
+				if ((this._TemplateFolder != value))
+				{
+					this.SendPropertyChanging();
+					this._TemplateFolder = value;
+					this.SendPropertyChanged("TemplateFolder");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_TemplateMainFile", DbType="NVarChar(150)")]
+		public string TemplateMainFile
+		{
+			get
+			{
+				return this._TemplateMainFile;
+			}
+			set
+			{
+				if ((this._TemplateMainFile != value))
+				{
+					this.SendPropertyChanging();
+					this._TemplateMainFile = value;
+					this.SendPropertyChanged("TemplateMainFile");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ProductionFilePath", DbType="NVarChar(255)")]
+		public string ProductionFilePath
+		{
+			get
+			{
+				return this._ProductionFilePath;
+			}
+			set
+			{
+				if ((this._ProductionFilePath != value))
+				{
+					this.SendPropertyChanging();
+					this._ProductionFilePath = value;
+					this.SendPropertyChanged("ProductionFilePath");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Website_Menu", Storage="_Menus", ThisKey="ID", OtherKey="WebsiteID")]
+		public EntitySet<Menu> Menus
+		{
+			get
+			{
+				return this._Menus;
+			}
+			set
+			{
+				this._Menus.Assign(value);
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void OnValidate(ChangeAction action)
+		{
+			this.ValidateBeforeSave();
+		}
+
+        public override int GetId()
+        {
+            return this.ID;
+        }
+
+        public override string GetAsLabel()
+        {
+            return this.TemplateFolder;
+        }
+		
+		private void attach_Menus(Menu entity)
+		{
+			this.SendPropertyChanging();
+			entity.Website = this;
+		}
+		
+		private void detach_Menus(Menu entity)
+		{
+			this.SendPropertyChanging();
+			entity.Website = null;
+		}
+	}
+	
+	/// <summary>
+	/// A user of the CMS and the website it edits.
+	/// </summary>
+	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Usrs")]
+    [BindAttribute(Exclude = "id")]
+	public class Usr : CrudModel, INotifyPropertyChanging, INotifyPropertyChanged
+	{
+		
+		private static PropertyChangingEventArgs emptyChangingEventArgs = new PropertyChangingEventArgs(String.Empty);
+		
+		private int _ID;
+		
+		private string _Username;
+		
+		private int _WebsiteID;
+		
+		public Usr()
+		{
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ID", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
+		public int ID
+		{
+			get
+			{
+				return this._ID;
+			}
+			set
+			{
+				if ((this._ID != value))
+				{
+					this.SendPropertyChanging();
+					this._ID = value;
+					this.SendPropertyChanged("ID");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_Username", DbType="NVarChar(50) NOT NULL", CanBeNull=false)]
+		public string Username
+		{
+			get
+			{
+				return this._Username;
+			}
+			set
+			{
+				if ((this._Username != value))
+				{
+					this.SendPropertyChanging();
+					this._Username = value;
+					this.SendPropertyChanged("Username");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_WebsiteID", DbType="Int NOT NULL")]
+		public int WebsiteID
+		{
+			get
+			{
+				return this._WebsiteID;
+			}
+			set
+			{
+				if ((this._WebsiteID != value))
+				{
+					this.SendPropertyChanging();
+					this._WebsiteID = value;
+					this.SendPropertyChanged("WebsiteID");
+				}
+			}
+		}
+		
+		public event PropertyChangingEventHandler PropertyChanging;
+		
+		public event PropertyChangedEventHandler PropertyChanged;
+		
+		protected virtual void SendPropertyChanging()
+		{
+			if ((this.PropertyChanging != null))
+			{
+				this.PropertyChanging(this, emptyChangingEventArgs);
+			}
+		}
+		
+		protected virtual void SendPropertyChanged(String propertyName)
+		{
+			if ((this.PropertyChanged != null))
+			{
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+			}
+		}
+		
+		private void OnValidate(ChangeAction action)
+		{
+			this.ValidateBeforeSave();
+		}
+
+        public override int GetId()
+        {
+            return this.ID;
+        }
+
+        public override string GetAsLabel()
+        {
+            return this.Username;
+        }
+	}
 }

@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Installs what is missing, builds the web app and runs the tests; ends with "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")"
+
+packages="mono-devel libmono-system-web-mvc3.0-cil libmono-system-data-linq4.0-cil"
+missing=$(for p in $packages; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
+if [ -n "$missing" ]; then
+    apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null || exit 1
+fi
+
+dotnet test tests/ElvoDor.Tests.csproj 2>&1 | tee /tmp/elvodor-test.log
+status=${PIPESTATUS[0]}
+summary=$(grep -E "(Passed|Failed)! +- Failed: +[0-9]+, Passed: +[0-9]+" /tmp/elvodor-test.log | tail -1)
+passed=$(echo "$summary" | sed -E 's/.*Passed: +([0-9]+).*/\1/')
+failed=$(echo "$summary" | sed -E 's/.*Failed: +([0-9]+),.*/\1/')
+echo "${passed:-0} passed, ${failed:-0} failed"
+exit $status
