@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Web;
 using System.Xml.Linq;
 using Spring.Context;
 using Spring.Objects.Factory;
@@ -33,12 +32,12 @@ namespace Spring.Context.Support
         private readonly XDocument _objects;
 
         /// <summary>
-        /// "~/" is the web root (the program's folder outside a web host).
+        /// "~/" is the application's folder: the web root in a web host.
         /// </summary>
         public XmlApplicationContext(string location)
         {
             if (location.StartsWith("~/"))
-                location = Path.Combine(HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory, location.Substring(2));
+                location = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, location.Substring(2));
             _objects = XDocument.Load(location);
         }
 

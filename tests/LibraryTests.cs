@@ -14,6 +14,7 @@ using Xunit;
 
 namespace ElvoDor.Tests
 {
+    [Collection("App")]
     public class LibraryTests
     {
         public class Sample

@@ -5,11 +5,11 @@ namespace BulletOnRails4NET.Controllers
 	public static class PathResolver
 	{
 		/// <summary>
-		/// The application's virtual root, ending in "/" ("/" outside a web host).
+		/// The application's virtual root, ending in "/" ("/" outside a request).
 		/// </summary>
 		public static string GetSiteRoot()
 		{
-			return VirtualPathUtility.AppendTrailingSlash(HttpRuntime.AppDomainAppVirtualPath ?? "/");
+			return HttpContext.Current == null ? "/" : VirtualPathUtility.AppendTrailingSlash(HttpContext.Current.Request.ApplicationPath);
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace SimpleCMS.Controllers
 
         public JsonResult GetPages()
         {
-            WebsiteListViewModel data = new WebsiteListViewModel();
+            ElvoDor.Controllers.WebsiteListViewModel data = new ElvoDor.Controllers.WebsiteListViewModel(new ElvoDor.Controllers.GenePublicController().GetUserWebsiteID(User));
             return Json(data);
         }
 

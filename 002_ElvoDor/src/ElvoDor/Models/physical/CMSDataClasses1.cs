@@ -24,11 +24,19 @@ namespace ElvoDor.Models.physical
 		
 		/// <summary>
 		/// The named connection string must exist in configuration; otherwise the indexer returns
-		/// null and this constructor throws.
+		/// null and this constructor throws. Its providerName chooses the connection: with
+		/// System.Data.SqlClient it is a SqlConnection.
 		/// </summary>
 		public CMSDBDataContext() : 
-				base(global::System.Configuration.ConfigurationManager.ConnectionStrings["dorlerix_simplecms_db_testConnectionString"].ConnectionString, mappingSource)
+				base(CreateConnection(global::System.Configuration.ConfigurationManager.ConnectionStrings["dorlerix_simplecms_db_testConnectionString"]), mappingSource)
 		{
+		}
+		
+		private static System.Data.IDbConnection CreateConnection(global::System.Configuration.ConnectionStringSettings settings)
+		{
+			System.Data.Common.DbConnection connection = System.Data.Common.DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection();
+			connection.ConnectionString = settings.ConnectionString;
+			return connection;
 		}
 		
 		public CMSDBDataContext(string connection) : 
@@ -146,25 +154,29 @@ namespace ElvoDor.Models.physical
 			return this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), iD, title, html, elementMatchCriteria, pageID, attributeToMatch, username).ReturnValue;
 		}
 		
-		[global::System.Data.Linq.Mapping.FunctionAttribute(Name="dbo.PageDelete", IsComposable=true)]
-		public object PageDelete([global::System.Data.Linq.Mapping.ParameterAttribute(Name="ID", DbType="Int")] System.Nullable<int> iD, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(50)")] string username)
+		[global::System.Data.Linq.Mapping.FunctionAttribute(Name="dbo.PageDelete")]
+		public int PageDelete([global::System.Data.Linq.Mapping.ParameterAttribute(Name="ID", DbType="Int")] System.Nullable<int> iD, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(50)")] string username)
 		{
-			return this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), iD, username).ReturnValue;
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), iD, username);
+			return ((int)(result.ReturnValue));
 		}
 		
 		/// <summary>
-		/// Nothing is returned, so a failure shows up only as an exception.
+		/// Like PageDelete and PageUpdate, a plain procedure whose return code comes back as an
+		/// int; a failure shows up as an exception.
 		/// </summary>
 		[global::System.Data.Linq.Mapping.FunctionAttribute(Name="dbo.PageInsert")]
-		public void PageInsert([global::System.Data.Linq.Mapping.ParameterAttribute(Name="Title", DbType="NVarChar(150)")] string title, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Position", DbType="Int")] System.Nullable<int> position, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="ParentPageID", DbType="Int")] System.Nullable<int> parentPageID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Url", DbType="NVarChar(150)")] string url, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Folder", DbType="NVarChar(150)")] string folder, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="WebsiteID", DbType="Int")] System.Nullable<int> websiteID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="InMenu", DbType="Bit")] System.Nullable<bool> inMenu, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Description", DbType="NVarChar(255)")] string description, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Keywords", DbType="NVarChar(255)")] string keywords, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="CustomHeadContent", DbType="NVarChar(MAX)")] string customHeadContent, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(50)")] string username)
+		public int PageInsert([global::System.Data.Linq.Mapping.ParameterAttribute(Name="Title", DbType="NVarChar(150)")] string title, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Position", DbType="Int")] System.Nullable<int> position, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="ParentPageID", DbType="Int")] System.Nullable<int> parentPageID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Url", DbType="NVarChar(150)")] string url, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Folder", DbType="NVarChar(150)")] string folder, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="WebsiteID", DbType="Int")] System.Nullable<int> websiteID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="InMenu", DbType="Bit")] System.Nullable<bool> inMenu, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Description", DbType="NVarChar(255)")] string description, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Keywords", DbType="NVarChar(255)")] string keywords, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="CustomHeadContent", DbType="NVarChar(MAX)")] string customHeadContent, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(50)")] string username)
 		{
-			this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), title, position, parentPageID, url, folder, websiteID, inMenu, description, keywords, customHeadContent, username);
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), title, position, parentPageID, url, folder, websiteID, inMenu, description, keywords, customHeadContent, username);
+			return ((int)(result.ReturnValue));
 		}
 		
 		[global::System.Data.Linq.Mapping.FunctionAttribute(Name="dbo.PageUpdate")]
-		public void PageUpdate([global::System.Data.Linq.Mapping.ParameterAttribute(Name="ID", DbType="Int")] System.Nullable<int> iD, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Title", DbType="NVarChar(150)")] string title, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Position", DbType="Int")] System.Nullable<int> position, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="ParentPageID", DbType="Int")] System.Nullable<int> parentPageID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Url", DbType="NVarChar(150)")] string url, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Folder", DbType="NVarChar(150)")] string folder, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="WebsiteID", DbType="Int")] System.Nullable<int> websiteID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="InMenu", DbType="Bit")] System.Nullable<bool> inMenu, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Description", DbType="NVarChar(255)")] string description, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Keywords", DbType="NVarChar(255)")] string keywords, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="CustomHeadContent", DbType="NVarChar(MAX)")] string customHeadContent, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(50)")] string username)
+		public int PageUpdate([global::System.Data.Linq.Mapping.ParameterAttribute(Name="ID", DbType="Int")] System.Nullable<int> iD, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Title", DbType="NVarChar(150)")] string title, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Position", DbType="Int")] System.Nullable<int> position, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="ParentPageID", DbType="Int")] System.Nullable<int> parentPageID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Url", DbType="NVarChar(150)")] string url, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Folder", DbType="NVarChar(150)")] string folder, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="WebsiteID", DbType="Int")] System.Nullable<int> websiteID, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="InMenu", DbType="Bit")] System.Nullable<bool> inMenu, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Description", DbType="NVarChar(255)")] string description, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="Keywords", DbType="NVarChar(255)")] string keywords, [global::System.Data.Linq.Mapping.ParameterAttribute(Name="CustomHeadContent", DbType="NVarChar(MAX)")] string customHeadContent, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(50)")] string username)
 		{
-			this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), iD, title, position, parentPageID, url, folder, websiteID, inMenu, description, keywords, customHeadContent, username);
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), iD, title, position, parentPageID, url, folder, websiteID, inMenu, description, keywords, customHeadContent, username);
+			return ((int)(result.ReturnValue));
 		}
 	}
 	
