@@ -3,11 +3,7 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 
-packages="mono-devel libmono-system-web-mvc3.0-cil libmono-system-data-linq4.0-cil mariadb-server"
-missing=$(for p in $packages; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
-if [ -n "$missing" ]; then
-    apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null || exit 1
-fi
+./install.sh mono-devel libmono-system-web-mvc3.0-cil libmono-system-data-linq4.0-cil mariadb-server || exit 1
 
 # The tests' own MariaDB (port 3317, data in .data/test), new for this run unless one is running.
 if ! ./db.sh running test; then

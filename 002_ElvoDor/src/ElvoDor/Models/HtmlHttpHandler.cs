@@ -33,6 +33,10 @@ namespace ElvoDor.Models
                     }
                 }
             }
+
+            // An allowed path gets the rendered page.
+            context.Response.ContentType = "text/html";
+            context.Response.WriteFile(context.Request.PhysicalPath);
         }
 
         public bool IsReusable
