@@ -117,13 +117,14 @@ namespace ElvoDor.Controllers
                 // the change is recorded against the signed-in editor. The form's ID chooses the
                 // row to update.
                 db_obj.PageUpdate(page_updated.ID, page_updated.Title, page_updated.Position, page_updated.ParentPageID, page_updated.Url, page_updated.Folder, page_updated.WebsiteID, page_updated.InMenu, page_updated.Description, page_updated.Keywords, page_updated.CustomHeadContent, User.Identity.Name);
-                return CreateCrudViewResult(page_updated, "Object Saved",id);
+                // The posted ID is bound to id as well, so the list is the edited page's website.
+                return CreateCrudViewResult(page_updated, "Object Saved", page_updated.WebsiteID ?? id);
             }
             catch (Exception e)
             {
                 // Any failure is shown in the form as a status message carrying the full exception
                 // text. Nothing is thrown to the caller.
-                return CreateCrudViewResult(page_updated, "Error Updating object: " + e.ToString(),id);
+                return CreateCrudViewResult(page_updated, "Error Updating object: " + e.ToString(), page_updated.WebsiteID ?? id);
             }
         }
 

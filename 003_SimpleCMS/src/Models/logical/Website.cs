@@ -10,7 +10,7 @@ using HtmlAgilityPack;
 using System.IO;
 using ElvoDor.Models.physical;
 using physical = ElvoDor.Models.physical;
-using SimpleCMS.Models.Helpers;
+using ElvoDor.Models.Helpers;
 using BulletOnRails4NET;
 using SystemsAdmin;
 
@@ -40,9 +40,9 @@ namespace SimpleCMS.Models.logical
         public void RenderWebsite()
         {
             _pages_db = new Repository<Page>();
-            // Load all the pages hierarchically
+            // Load all the pages of this website hierarchically
             // order them first by ParnetID and then by position
-            var pages = _pages_db.GetAll().OrderBy(page_rows => page_rows.ParentPageID).ThenBy(page_rows => page_rows.Position);
+            var pages = _pages_db.GetAll().Where(page_rows => page_rows.WebsiteID == this.WebsiteID).OrderBy(page_rows => page_rows.ParentPageID).ThenBy(page_rows => page_rows.Position);
             PopulateChildHierarchy(pages);
             // Copy all the stuff from template folder to the dest folder
             PrepareFolder(this.WebsiteTemplateFolder,this.PreviewBasePath);
@@ -215,11 +215,11 @@ namespace SimpleCMS.Models.logical
         {
              
             List<Page> child_pages=new List<Page>();
-            // If it is the top most page then it will not have the parent so  we read all the top level pages
+            // If it is the top most page then it will not have the parent so  we read all the top level pages of the website
             if (base_page == null)
             {
                 CMSDBDataContext db=new CMSDBDataContext();
-                child_pages = db.Pages.Where(pages_row => pages_row.ParentPageID == null).OrderBy(pages_row => pages_row.Position).ToList();
+                child_pages = db.Pages.Where(pages_row => pages_row.ParentPageID == null && pages_row.WebsiteID == this.WebsiteID).OrderBy(pages_row => pages_row.Position).ToList();
                 for (int i = 1; i < curr_menu_level; i++)
 				{
 					url_prefix+="../";	

@@ -16,7 +16,7 @@ namespace ElvoDor.Models.Helpers
             {
                 jsscript.AppendLine();
                 jsscript.Append("_contents_hash[\"");
-                jsscript.Append((content.AttributeToMatch.Trim() ?? "id"));
+                jsscript.Append((content.AttributeToMatch ?? "id").Trim());
                 jsscript.Append("='");
                 jsscript.Append(content.ElementMatchCriteria);
                 jsscript.Append("'\"] = {");

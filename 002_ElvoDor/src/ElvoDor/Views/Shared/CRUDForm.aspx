@@ -61,7 +61,9 @@
             var row_id = form.elements['ID'] ? form.elements['ID'].value : '';
             document.getElementById('DeleteID').value = row_id;
             var id = parent_id || (action == 'Edit' ? row_id : 0);
-            for (var i = 0; i < form.elements.length; i++) form.elements[i].disabled = false;
+            // A field that can't be edited (the page's ID) is posted for Edit only: MVC would bind
+            // the action's id from it before the route's.
+            if (action == 'Edit') for (var i = 0; i < form.elements.length; i++) form.elements[i].disabled = false;
             var request = new XMLHttpRequest();
             request.open('POST', base_url + action + '/' + id);
             request.onload = function () {
