@@ -19,7 +19,7 @@ if [ "${1:-}" = stop ]; then
     exit 0
 fi
 
-./install.sh mono-devel libmono-system-web-mvc3.0-cil libmono-system-data-linq4.0-cil mono-fastcgi-server4 nginx-light mariadb-server || exit 1
+./install.sh mono-devel libmono-system-web-mvc3.0-cil libmono-system-data-linq4.0-cil mono-fastcgi-server4 nginx-light mariadb-server curl || exit 1
 dotnet build ElvoDor.csproj -v q -nologo || exit 1
 
 [ -d .data/app/data/mysql ] || new_database=1
