@@ -43,7 +43,8 @@ namespace ElvoDor.Tests
             Assert.Equal(site.ID, created.ParentID);
 
             home.Title = "Welcome";
-            var edited = Form<PageView>(pages.Edit(site.ID, home));
+            // MVC binds id from the posted ID as well.
+            var edited = Form<PageView>(pages.Edit(home.ID, home));
             Assert.Equal("Object Saved", edited.StatusMessage);
             Assert.Equal("Welcome", Assert.Single(edited.List).Title);
 
