@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Data.Linq.Mapping;
 
@@ -38,7 +37,7 @@ namespace BulletOnRails4NET.Models
 		{
 			List<RuleViolation> violations = GetRuleViolations();
 			if (violations.Count > 0)
-				throw new ApplicationException(string.Join(" ", violations.Select(v => v.ErrorMessage).ToArray()));
+				throw new ApplicationException(RuleViolation.JoinMessages(violations));
 		}
 	}
 }

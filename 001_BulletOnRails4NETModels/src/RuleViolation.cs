@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace BulletOnRails4NET.Models
 {
@@ -14,6 +16,14 @@ namespace BulletOnRails4NET.Models
 		{
 			ErrorMessage = error_message;
 			PropertyName = property_name;
+		}
+
+		/// <summary>
+		/// The violations' messages as one text.
+		/// </summary>
+		public static string JoinMessages(IEnumerable<RuleViolation> violations)
+		{
+			return string.Join(" ", violations.Select(v => v.ErrorMessage).ToArray());
 		}
 
 		public static RuleViolation CreateIncorrectDateFormatViolation(string property_name, string value)

@@ -34,17 +34,9 @@ namespace BulletOnRails4NET.Controllers
 			T model = new T();
 			List<RuleViolation> violations = BindModel(model, formValues, "");
 			if (violations.Count > 0)
-				return CreateCrudViewResult(repository, model, JoinMessages(violations));
-			try
-			{
-				repository.InsertOnSubmit(model);
-				repository.SubmitChanges();
-				return CreateCrudViewResult(repository, model, "Object Created");
-			}
-			catch (Exception e)
-			{
-				return CreateCrudViewResult(repository, model, "Error Creating object: " + e.Message);
-			}
+				return CreateCrudViewResult(repository, model, RuleViolation.JoinMessages(violations));
+			repository.InsertOnSubmit(model);
+			return CreateCrudViewResult(repository, model, SaveChanges(repository, "Object Created", "Error Creating object: "));
 		}
 
 		/// <summary>
@@ -62,7 +54,7 @@ namespace BulletOnRails4NET.Controllers
 			else
 			{
 				violations = BindModel(model, formValues, "");
-				message = violations.Count > 0 ? JoinMessages(violations) : SaveChanges(repository, "Object Saved", "Error Updating object: ");
+				message = violations.Count > 0 ? RuleViolation.JoinMessages(violations) : SaveChanges(repository, "Object Saved", "Error Updating object: ");
 			}
 			return Json(new { StatusMessage = message, RuleViolations = violations });
 		}
@@ -85,7 +77,7 @@ namespace BulletOnRails4NET.Controllers
 				else
 					violations.AddRange(BindModel(model, formValues, "_" + id));
 			}
-			string message = violations.Count > 0 ? JoinMessages(violations) : SaveChanges(repository, "Objects Saved", "Error Updating objects: ");
+			string message = violations.Count > 0 ? RuleViolation.JoinMessages(violations) : SaveChanges(repository, "Objects Saved", "Error Updating objects: ");
 			return CreateCrudViewResult(repository, new T(), message);
 		}
 
@@ -111,11 +103,6 @@ namespace BulletOnRails4NET.Controllers
 			{
 				return error_prefix + e.Message;
 			}
-		}
-
-		static string JoinMessages(List<RuleViolation> violations)
-		{
-			return string.Join(" ", violations.Select(v => v.ErrorMessage).ToArray());
 		}
 
 		/// <summary>
