@@ -112,7 +112,7 @@ namespace ElvoDor.Tests
         [Fact]
         public void ControlBreakLoopRunsBeginDetailsAndEndPerGroup()
         {
-            var rows = new[] { new Row { Group = "A", Value = 1 }, new Row { Group = "A", Value = 2 }, new Row { Group = "B", Value = 3 } };
+            var rows = new[] { new Row { Group = null, Value = 0 }, new Row { Group = "A", Value = 1 }, new Row { Group = "A", Value = 2 }, new Row { Group = "B", Value = 3 } };
             var events = new List<string>();
             var loop = new ControlBreakLoop<Row, List<string>, string>(rows, events, "Group");
             loop.OnBeginControlBreak = (row, log) => log.Add("begin " + row.Group);
@@ -120,7 +120,7 @@ namespace ElvoDor.Tests
             loop.OnEndControlBreak = (row, log) => log.Add("end " + row.Group + row.Value);
             loop.DoLoop();
 
-            Assert.Equal(new[] { "begin A", "detail 1", "detail 2", "end A2", "begin B", "detail 3", "end B3" }, events);
+            Assert.Equal(new[] { "begin ", "detail 0", "end 0", "begin A", "detail 1", "detail 2", "end A2", "begin B", "detail 3", "end B3" }, events);
         }
 
         [Fact]

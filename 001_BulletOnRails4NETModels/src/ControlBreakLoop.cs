@@ -81,7 +81,7 @@ namespace BulletOnRails4NET.Models
                 // The first-record flag short-circuits the comparison, so the default starting key
                 // is never compared. Groups are runs of adjacent equal keys, so records must
                 // arrive sorted: keys A, A, B, A give three groups.
-                if (is_first_record || !current_control_value.Equals(next_control_value))
+                if (is_first_record || !Equals(current_control_value, next_control_value))
                 {
                     if (is_first_record)
                     {
