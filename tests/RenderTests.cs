@@ -83,6 +83,30 @@ namespace ElvoDor.Tests
         }
 
         [Fact]
+        public void RenderWebsiteSkipsRowsWhoseElementTheTemplateLacksAndAWebsiteWithoutPages()
+        {
+            Page home, team;
+            var website = NewRenderedSite(out home, out team);
+            var contents = new Repository<Content>();
+            contents.InsertOnSubmit(new Content { Title = "Side", Html = "<p>side</p>", ElementMatchCriteria = "side", PageID = team.ID });
+            contents.InsertOnSubmit(new Content { Title = "Aside", Html = "<p>aside</p>", ElementMatchCriteria = "aside", AttributeToMatch = "class", PageID = team.ID });
+            contents.SubmitChanges();
+            var menus = new Repository<Menu>();
+            menus.InsertOnSubmit(new Menu { ElementMatchCriteria = "leftmenu", EndLevel = 1, WebsiteID = website.WebsiteID });
+            menus.InsertOnSubmit(new Menu { ElementMatchCriteria = "submenu", AttributeToMatch = "class", StartLevel = 1, WebsiteID = website.WebsiteID });
+            menus.SubmitChanges();
+            website.RenderWebsite();
+            Assert.Contains("<div id=\"main\"><p>We are four.</p></div>", File.ReadAllText(website.PreviewBasePath + "about/team.htm"));
+
+            Website empty;
+            App.NewWebsite(out empty);
+            website.WebsiteID = empty.ID;
+            website.RenderWebsite();
+            Assert.True(File.Exists(website.PreviewBasePath + "style.css"));
+            Assert.False(File.Exists(website.PreviewBasePath + "about.htm"));
+        }
+
+        [Fact]
         public void PublishWebsiteCopiesThePreviewOnlyWhenThereIsAProductionPath()
         {
             Page home, team;

@@ -46,9 +46,9 @@ namespace SimpleCMS.Controllers
                 this.ChildPages[current_parent_id].Add(page);
             }
 
-            // Top-level pages come from the "-1" group, so this lookup throws when no page lacks a
-            // parent, including an empty table.
-            this.TopLevelPages = this.ChildPages["-1"];
+            // Top-level pages come from the "-1" group; when no page lacks a parent, including an
+            // empty table, there is no such group and the list is empty.
+            this.TopLevelPages = this.ChildPages.Keys.Contains("-1") ? this.ChildPages["-1"] : new List<PageViewModel>();
         }
     }
 }

@@ -54,7 +54,7 @@ namespace SimpleCMS.Models.Helpers {
             return sb.ToString();
         }
         public static string EscapeJS(this string str) {
-            return str.Replace("\"", "\\\"").Replace("\n", "\\n");
+            return str.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "").Replace("</", "<\\/");
         }
     }
 }

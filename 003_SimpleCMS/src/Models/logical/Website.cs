@@ -49,7 +49,8 @@ namespace SimpleCMS.Models.logical
             // Copy all the stuff from template folder to the dest folder
             PrepareFolder(this.WebsiteTemplateFolder, this.EditingBasePath);
             LoadWebsiteMenus(this.WebsiteID);
-            var top_level_pages = _child_pages[-1];
+            // A website without pages yet has no top-level group: only the template is copied
+            var top_level_pages = _child_pages.Keys.Contains(-1) ? _child_pages[-1] : new List<Page>();
 
             //////////////////// Render the Pages
             StreamReader file = File.OpenText(this.InjectCodeFilePath);
@@ -118,6 +119,9 @@ namespace SimpleCMS.Models.logical
                 if (row.AttributeToMatch != null)
                 {
                     HtmlNodeCollection content_nodes = doc.DocumentNode.SelectNodes("//*[@" + row.AttributeToMatch.ToLower() + "='" + row.ElementMatchCriteria + "']");
+                    // The template may lack the element: then there is nothing to fill
+                    if (content_nodes == null)
+                        continue;
                     foreach (var content_node in content_nodes)
                     {
                         content_node.InnerHtml = row.Html;
@@ -125,6 +129,8 @@ namespace SimpleCMS.Models.logical
                 }
                 else {
                     HtmlNode content_node = doc.GetElementbyId(row.ElementMatchCriteria);
+                    if (content_node == null)
+                        continue;
                     content_node.InnerHtml = row.Html;
                 }
             }
@@ -135,6 +141,8 @@ namespace SimpleCMS.Models.logical
                 if (menu_row.AttributeToMatch != null)
                 {
                     HtmlNodeCollection content_nodes = doc.DocumentNode.SelectNodes("//*[@" + menu_row.AttributeToMatch.ToLower() + "='" + menu_row.ElementMatchCriteria + "']");
+                    if (content_nodes == null)
+                        continue;
                     foreach (var content_node in content_nodes)
                     {
                         if (menu_row.StartLevel != null)
@@ -145,6 +153,8 @@ namespace SimpleCMS.Models.logical
                 }
                 else {
                     HtmlNode content_node = doc.GetElementbyId(menu_row.ElementMatchCriteria);
+                    if (content_node == null)
+                        continue;
                     if (menu_row.StartLevel != null)
                         content_node.InnerHtml = BuildHtmlMenu(page.Page1, page.ID, menu_row.EndLevel, current_page_level, "");
                     else
