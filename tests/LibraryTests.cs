@@ -87,7 +87,7 @@ namespace ElvoDor.Tests
             var page = new PageView { ID = 4, Title = "Home", InMenu = true, Description = "About us" };
             string form = FormBuilderHelper.BuildForm(page, typeof(PageView).GetProperties());
 
-            Assert.Matches("<textarea [^>]*value=\"About us\" name=\"Description\"[^>]*maxlength=\"255\"[^>]*></textarea>", form);
+            Assert.Matches("<textarea [^>]*name=\"Description\"[^>]*maxlength=\"255\"[^>]*>About us</textarea>", form);
             Assert.Contains("name=\"Title\" id=\"Title\" maxlength=\"150\" required=\"required\"", form);
             Assert.Contains("name=\"ID\" id=\"ID\" disabled=\"disabled\"", form);
             Assert.Contains("<input type=\"checkbox\" value=\"true\" name=\"InMenu\" id=\"InMenu\" checked=\"checked\"", form);
@@ -121,6 +121,17 @@ namespace ElvoDor.Tests
             loop.DoLoop();
 
             Assert.Equal(new[] { "begin ", "detail 0", "end 0", "begin A", "detail 1", "detail 2", "end A2", "begin B", "detail 3", "end B3" }, events);
+        }
+
+        [Fact]
+        public void TextInScriptStringsKeepsItsBackslashesAndCannotCloseTheScript()
+        {
+            string typed = @"C:\new</SCRIPT>";
+            Assert.Contains(@"Note : ""C:\\new<\/SCRIPT>""", FormBuilderHelper.ToJSObject(new Sample { Note = typed }, typeof(Sample).GetProperties()));
+            var content = new ElvoDor.Models.physical.Content { ElementMatchCriteria = "main", Html = typed, Title = "Files" };
+            Assert.Contains(@"""Html"":""C:\\new<\/SCRIPT>""", ContentRendererHelper.AddContentEditsToPage(1, new[] { content }));
+            Assert.Equal(@"C:\\new\'", ElvoDor.Controllers.PagesController.EscapeJS(@"C:\new'"));
+            Assert.Equal(@"C:\\new\'", ElvoDor.Controllers.GenePublicController.EscapeJS(@"C:\new'"));
         }
 
         [Fact]

@@ -15,13 +15,13 @@ namespace ElvoDor.Controllers
 	{
 		
 		/// <summary>
-		/// Backslash-escapes quotes and line feeds and drops carriage returns, so the text fits
-		/// inside a quoted JavaScript string. Example: a'b followed by CR LF becomes a\'b\n. A null
+		/// Backslash-escapes backslashes, quotes and line feeds and drops carriage returns, so the text
+		/// fits inside a quoted JavaScript string. Example: a'b followed by CR LF becomes a\'b\n. A null
 		/// argument throws.
 		/// </summary>
 		public static string EscapeJS(string str)
 		{
-		    return str.Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "");
+		    return str.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "");
 		}
 		
 		

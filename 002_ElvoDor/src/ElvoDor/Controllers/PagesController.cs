@@ -31,16 +31,15 @@ namespace ElvoDor.Controllers
     {
 
         /// <summary>
-        /// Escapes a message so it can sit inside a quoted JavaScript string: single and double
-        /// quotes and newlines get a backslash, carriage returns are dropped. Backslashes already
-        /// in the text are left as they are.
+        /// Escapes a message so it can sit inside a quoted JavaScript string: backslashes, single and
+        /// double quotes and newlines get a backslash, carriage returns are dropped.
         /// </summary>
         public static String EscapeJS(string str)
         {
-            // Order matters: quotes are escaped before "\n" becomes "\\n", so the backslashes
-            // added for newlines are never escaped again. Example: "it's\r\nok" becomes
+            // Order matters: backslashes are escaped first, so the backslashes added for quotes and
+            // newlines are never escaped again. Example: "it's\r\nok" becomes
             // "it\'s\\nok".
-            return str.Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "");
+            return str.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "");
         }
 
         //

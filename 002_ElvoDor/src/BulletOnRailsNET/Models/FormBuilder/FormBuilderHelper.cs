@@ -95,7 +95,7 @@ namespace BulletOnRailsNET.Models.FormBuilder
 
         public static string EscapeJS(string str)
         {
-            return str.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "").Replace("script>", "GENENOSCRIPT");
+            return str.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "").Replace("script>", "GENENOSCRIPT").Replace("</", "<\\/");
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace BulletOnRailsNET.Models.FormBuilder
 
             if (use_textarea)
             {
-                output += " ></textarea>";
+                output += " >" + HttpUtility.HtmlEncode(val) + "</textarea>";
             }
             else
             {

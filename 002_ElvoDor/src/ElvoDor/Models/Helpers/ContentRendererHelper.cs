@@ -55,10 +55,12 @@ namespace ElvoDor.Models.Helpers
         }
 
         public static string EscapeJS(this string str) {
-            return str.Replace("\"", "\\\"")
+            return str.Replace("\\", "\\\\")
+                .Replace("\"", "\\\"")
                 .Replace("\n", "\\n")
                 .Replace("\r", "")
-                .Replace("script>", "GENESCPT");
+                .Replace("script>", "GENESCPT")
+                .Replace("</", "<\\/");
         }
 
     }
