@@ -23,7 +23,7 @@ start)
         sleep 1
     done
     if [ -n "${fresh:-}" ]; then
-        mariadb --no-defaults -uroot -h127.0.0.1 -P"$port" <002_ElvoDor/src/ElvoDor/App_Data/schema.sql || exit 1
+        mariadb --no-defaults -uroot -h127.0.0.1 -P"$port" <ElvoDor/App_Data/schema.sql || exit 1
     fi
     ;;
 running)

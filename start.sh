@@ -5,7 +5,7 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 web=$PWD/.data/web
-webroot=$PWD/002_ElvoDor/src/ElvoDor
+webroot=$PWD/ElvoDor
 
 stop_web() {
     for name in nginx fastcgi; do
@@ -25,7 +25,7 @@ dotnet build ElvoDor.csproj -v q -nologo || exit 1
 [ -d .data/app/data/mysql ] || new_database=1
 ./db.sh start app 3316 || exit 1
 if [ -n "${new_database:-}" ]; then
-    mariadb --no-defaults -uroot -h127.0.0.1 -P3316 <002_ElvoDor/src/ElvoDor/App_Data/sample.sql || exit 1
+    mariadb --no-defaults -uroot -h127.0.0.1 -P3316 <ElvoDor/App_Data/sample.sql || exit 1
 fi
 
 stop_web
