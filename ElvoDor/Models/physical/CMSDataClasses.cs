@@ -660,7 +660,7 @@ namespace ElvoDor.Models.physical
 	}
 	
 	/// <summary>
-	/// A page of a website; pages nest through ParentPageID (Pages are the children, Page1 the parent).
+	/// A page of a website; pages nest through ParentPageID (Pages are the children, ParentPage the parent).
 	/// </summary>
 	[global::System.Data.Linq.Mapping.TableAttribute(Name="dbo.Pages")]
     [BindAttribute(Exclude = "id")]
@@ -697,13 +697,13 @@ namespace ElvoDor.Models.physical
 		
 		private EntitySet<Page> _Pages;
 		
-		private EntityRef<Page> _Page1;
+		private EntityRef<Page> _ParentPage;
 		
 		public Page()
 		{
 			this._Contents = new EntitySet<Content>(new Action<Content>(this.attach_Contents), new Action<Content>(this.detach_Contents));
 			this._Pages = new EntitySet<Page>(new Action<Page>(this.attach_Pages), new Action<Page>(this.detach_Pages));
-			this._Page1 = default(EntityRef<Page>);
+			this._ParentPage = default(EntityRef<Page>);
 		}
 		
 		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_ID", AutoSync=AutoSync.OnInsert, DbType="Int NOT NULL IDENTITY", IsPrimaryKey=true, IsDbGenerated=true)]
@@ -771,7 +771,7 @@ namespace ElvoDor.Models.physical
 			{
 				if ((this._ParentPageID != value))
 				{
-					if (this._Page1.HasLoadedOrAssignedValue)
+					if (this._ParentPage.HasLoadedOrAssignedValue)
 					{
 						throw new System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException();
 					}
@@ -952,26 +952,26 @@ namespace ElvoDor.Models.physical
 			}
 		}
 		
-		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Page_Page", Storage="_Page1", ThisKey="ParentPageID", OtherKey="ID", IsForeignKey=true)]
-		public Page Page1
+		[global::System.Data.Linq.Mapping.AssociationAttribute(Name="Page_Page", Storage="_ParentPage", ThisKey="ParentPageID", OtherKey="ID", IsForeignKey=true)]
+		public Page ParentPage
 		{
 			get
 			{
-				return this._Page1.Entity;
+				return this._ParentPage.Entity;
 			}
 			set
 			{
-				Page previousValue = this._Page1.Entity;
+				Page previousValue = this._ParentPage.Entity;
 				if (((previousValue != value) 
-							|| (this._Page1.HasLoadedOrAssignedValue == false)))
+							|| (this._ParentPage.HasLoadedOrAssignedValue == false)))
 				{
 					this.SendPropertyChanging();
 					if ((previousValue != null))
 					{
-						this._Page1.Entity = null;
+						this._ParentPage.Entity = null;
 						previousValue.Pages.Remove(this);
 					}
-					this._Page1.Entity = value;
+					this._ParentPage.Entity = value;
 					if ((value != null))
 					{
 						value.Pages.Add(this);
@@ -981,7 +981,7 @@ namespace ElvoDor.Models.physical
 					{
 						this._ParentPageID = default(Nullable<int>);
 					}
-					this.SendPropertyChanged("Page1");
+					this.SendPropertyChanged("ParentPage");
 				}
 			}
 		}
@@ -1036,13 +1036,13 @@ namespace ElvoDor.Models.physical
 		private void attach_Pages(Page entity)
 		{
 			this.SendPropertyChanging();
-			entity.Page1 = this;
+			entity.ParentPage = this;
 		}
 		
 		private void detach_Pages(Page entity)
 		{
 			this.SendPropertyChanging();
-			entity.Page1 = null;
+			entity.ParentPage = null;
 		}
 	}
 	

@@ -146,7 +146,7 @@ namespace SimpleCMS.Models.logical
                     foreach (var content_node in content_nodes)
                     {
                         if (menu_row.StartLevel != null)
-                            content_node.InnerHtml = BuildHtmlMenu(page.Page1, page.ID, menu_row.EndLevel, current_page_level, "");
+                            content_node.InnerHtml = BuildHtmlMenu(page.ParentPage, page.ID, menu_row.EndLevel, current_page_level, "");
                         else
                             content_node.InnerHtml = BuildHtmlMenu(null, page.ID, menu_row.EndLevel, current_page_level, "");
                     }
@@ -156,7 +156,7 @@ namespace SimpleCMS.Models.logical
                     if (content_node == null)
                         continue;
                     if (menu_row.StartLevel != null)
-                        content_node.InnerHtml = BuildHtmlMenu(page.Page1, page.ID, menu_row.EndLevel, current_page_level, "");
+                        content_node.InnerHtml = BuildHtmlMenu(page.ParentPage, page.ID, menu_row.EndLevel, current_page_level, "");
                     else
                         content_node.InnerHtml = BuildHtmlMenu(null, page.ID, menu_row.EndLevel, current_page_level, "");
                 }
