@@ -37,7 +37,7 @@ namespace ElvoDor.Controllers
         {
             var uRepo = new Repository<Usr>();
             Usr u = uRepo.GetAll().Where(r => r.Username == webuser.Identity.Name).SingleOrDefault();
-            return (int)u.WebsiteID;
+            return u.WebsiteID;
         }
 
         /// <summary>

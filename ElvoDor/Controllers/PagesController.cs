@@ -61,11 +61,11 @@ namespace ElvoDor.Controllers
         // all the models needed for each action. The calling code can specify a message
         // to return back to the loader
         // NOTE: When used in CRUD tools - ALL of these properties must be populated
-        private ViewResult CreateCrudViewResult(PageView curr_product, string message,Int32 websiteid)
+        private ViewResult CreateCrudViewResult(PageView curr_page, string message,Int32 websiteid)
         {
             // The the crud model to return to the calling controller
-            if(curr_product == null)
-                curr_product = new PageView();
+            if(curr_page == null)
+                curr_page = new PageView();
             
             // The shared CRUDForm view renders this model generically, so every property set below
             // has to be populated for the form to work.
@@ -80,7 +80,7 @@ namespace ElvoDor.Controllers
             
             // After a save, the submitted values are echoed back into the form, not values
             // reloaded from the database.
-            crud_form_view.CurrentModel = curr_product;
+            crud_form_view.CurrentModel = curr_page;
              crud_form_view.MetadataType = null;
            // The form takes its fields from PageView's public properties via reflection, so a
            // property added there shows up as a field automatically.
@@ -134,9 +134,6 @@ namespace ElvoDor.Controllers
         [ValidateInput(false)]
         public ActionResult Create(Int32 id, ElvoDor.Models.View.PageView page_created)
         {
-            // Create a reference to the repository
-            Suteki.Common.Repositories.Repository<ElvoDor.Models.physical.Page> repository = new Suteki.Common.Repositories.Repository<ElvoDor.Models.physical.Page>();
-            //New instance of database object to add to Database
              try
             {
                 ElvoDor.Models.physical.CMSDBDataContext db_obj = new ElvoDor.Models.physical.CMSDBDataContext();

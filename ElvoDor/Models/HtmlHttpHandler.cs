@@ -16,14 +16,14 @@ namespace ElvoDor.Models
 
             string original_url = context.Request.Url.LocalPath;
 
-            Match text_rep_version = new Regex(".*preview/([0-9]+)/(.+)", RegexOptions.IgnoreCase).Match(original_url);
+            Match preview_match = new Regex(".*preview/([0-9]+)/(.+)", RegexOptions.IgnoreCase).Match(original_url);
 
-            if (text_rep_version.Success)
+            if (preview_match.Success)
             {
-                if (text_rep_version.Groups != null && text_rep_version.Groups.Count > 2)
+                if (preview_match.Groups != null && preview_match.Groups.Count > 2)
                 {
-                    id = text_rep_version.Groups[1].Value;
-                    path = text_rep_version.Groups[2].Value;
+                    id = preview_match.Groups[1].Value;
+                    path = preview_match.Groups[2].Value;
                     int levels = path.Split('/').Length;
 
                     if (levels > GeneConfiguration.GetInstance().MaxLevels)

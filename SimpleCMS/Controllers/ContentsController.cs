@@ -47,12 +47,10 @@ namespace SimpleCMS.Controllers
         public ActionResult ContentsForPage(int id)
         {
 
-            var d = new Suteki.Common.Repositories.Repository<Content>()
+            return Json(new Suteki.Common.Repositories.Repository<Content>()
                 .GetAll()
                 .Where(data_rows => data_rows.PageID == id)
-                .Select(data_rows => new ContentEdit(data_rows));
-
-            return Json(d);
+                .Select(data_rows => new ContentEdit(data_rows)));
         }
 
     }

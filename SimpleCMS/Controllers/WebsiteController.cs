@@ -20,8 +20,7 @@ namespace SimpleCMS.Controllers
 
         public JsonResult GetPages()
         {
-            ElvoDor.Controllers.WebsiteListViewModel data = new ElvoDor.Controllers.WebsiteListViewModel(new ElvoDor.Controllers.GenePublicController().GetUserWebsiteID(User));
-            return Json(data);
+            return Json(new ElvoDor.Controllers.WebsiteListViewModel(new ElvoDor.Controllers.GenePublicController().GetUserWebsiteID(User)));
         }
 
         private SimpleCMS.Models.logical.Website GetWebsite(int website_id)
@@ -69,8 +68,7 @@ namespace SimpleCMS.Controllers
         {
             var website = GetUserWebsite();
             website.PublishWebsite();
-            SimpleCMS.Models.logical.Website data = website;
-            return View(data);
+            return View(website);
         }
 	}
 }

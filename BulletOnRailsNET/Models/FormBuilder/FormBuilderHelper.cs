@@ -235,7 +235,6 @@ namespace BulletOnRailsNET.Models.FormBuilder
                 object[] required_attribs = prop.GetCustomAttributes(typeof(RequiredAttribute), true);
                 if (required_attribs.Length > 0)
                 {
-                    RequiredAttribute req_att = (RequiredAttribute)required_attribs[0];
                     output += " required=\"required\"";
                 }
             }

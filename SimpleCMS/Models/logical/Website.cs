@@ -171,11 +171,9 @@ namespace SimpleCMS.Models.logical
             page.FullUrl = base_url + page.Url;
             /////// Attach base url to all the links in the head and the body
             HtmlNode head_node = doc.DocumentNode.SelectSingleNode("//head");
-            string revised = UrlHelper.AddLinkToBase(base_url, head_node.InnerHtml);
-            head_node.InnerHtml = revised;
+            head_node.InnerHtml = UrlHelper.AddLinkToBase(base_url, head_node.InnerHtml);
             HtmlNode body_node = doc.DocumentNode.SelectSingleNode("//body");
-            revised = UrlHelper.AddLinkToBase(base_url, body_node.InnerHtml);
-            body_node.InnerHtml = revised;
+            body_node.InnerHtml = UrlHelper.AddLinkToBase(base_url, body_node.InnerHtml);
             doc.Save(dest_url);
 
             dest_url = EditingBasePath + base_url + page.Url;
@@ -268,12 +266,12 @@ namespace SimpleCMS.Models.logical
                 /////// Read all the child pages and then call recursively
                 if (max_level != null && max_level > curr_menu_level)
                 {
-                    string more_prefixx_for_child = url_prefix;
+                    string more_prefix_for_child = url_prefix;
                     if (cp.Folder != null)
-                        more_prefixx_for_child += cp.Folder + "/";
+                        more_prefix_for_child += cp.Folder + "/";
                         
 
-                    sb.AppendLine(BuildHtmlMenu(cp, curr_page_id, max_level, curr_menu_level + 1, more_prefixx_for_child));
+                    sb.AppendLine(BuildHtmlMenu(cp, curr_page_id, max_level, curr_menu_level + 1, more_prefix_for_child));
                     
                 }
                 sb.AppendLine("</LI>");
