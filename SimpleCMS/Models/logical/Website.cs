@@ -206,8 +206,8 @@ namespace SimpleCMS.Models.logical
         /// <param name="website_id"></param>
         public void LoadWebsiteMenus(int website_id)
         {
-            Repository<physical.Menu> _menu_db = new Repository<physical.Menu>();
-            _website_menus = _menu_db.GetAll().Where(menu_rows => menu_rows.WebsiteID == website_id).ToList();
+            Repository<physical.Menu> menu_db = new Repository<physical.Menu>();
+            _website_menus = menu_db.GetAll().Where(menu_rows => menu_rows.WebsiteID == website_id).ToList();
         }
         /// <summary>
         /// Builds the menu for a given page
