@@ -30,18 +30,6 @@ namespace ElvoDor.Controllers
     public class PagesController : GenePublicController
     {
 
-        /// <summary>
-        /// Escapes a message so it can sit inside a quoted JavaScript string: backslashes, single and
-        /// double quotes and newlines get a backslash, carriage returns are dropped.
-        /// </summary>
-        public static String EscapeJS(string str)
-        {
-            // Order matters: backslashes are escaped first, so the backslashes added for quotes and
-            // newlines are never escaped again. Example: "it's\r\nok" becomes
-            // "it\'s\\nok".
-            return str.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "");
-        }
-
         //
         // GET: /Pages/List
         // This is the list page action.  Its most used by CRUD tools - but it could really be anything
